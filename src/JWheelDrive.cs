@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum JWheelDrive {Front, Back, All}

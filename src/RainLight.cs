@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class RainLight : MonoBehaviour {
+
+	 private float timer  ;
+
+	 void  Start ()
+	{
+		timer = Random.Range(5,15);
+	}
+
+	 void  FixedUpdate ()
+	{
+		light.intensity = Mathf.Lerp(light.intensity,0.6f,0.1f);
+		timer = Mathf.MoveTowards(timer,0,0.02f);
+		if (timer == 0)
+		{
+			light.intensity = (float)Random.Range(2,3);
+			audio.Play();
+			timer = Random.Range(5,15);
+		}
+	}
+}
