@@ -121,7 +121,7 @@ public class Vcar : MonoBehaviour
 		wheels = new WheelData[4];
 
 		// JWheelDrive.All sets both flags, so all four wheels get torque.
-		bool forwardMotor = wheelDrive == JWheelDrive.Forward || wheelDrive == JWheelDrive.All;
+		bool forwardMotor = wheelDrive == JWheelDrive.Front || wheelDrive == JWheelDrive.All;
 		bool backwardMotor = wheelDrive == JWheelDrive.Back || wheelDrive == JWheelDrive.All;
 
 		// Gather WheelData classes

@@ -1,0 +1,55 @@
+// Plays the levels of example/ on the stand-in, from a fresh state each test, with PlayerPrefs in a temporary file.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+	protected readonly string prefs = Path.GetTempFileName();
+
+	protected Play()
+	{
+		Host.output = TextWriter.Null;
+		Host.Reset(prefs);
+		Host.Seed(1);
+		Levels.Register();
+	}
+
+	public void Dispose() => File.Delete(prefs);
+
+	protected static void Run(float seconds) => Host.Run(seconds);
+
+	// Each click answers on the next frame.
+	protected static void Click(params string[] texts)
+	{
+		foreach (string text in texts) { Host.Click(text); Host.Frame(); }
+	}
+
+	protected static bool Drawn(string text) => Host.Gui.Any(c => c.text == text);
+	protected static GameObject Find(string name) => GameObject.Find(name);
+	protected static MainMenu Menu => (Find("MainMenu") ?? Find("MainMenuActive")).GetComponent<MainMenu>();
+	protected static Pcar Player => Find("PlayerCar1").GetComponent<Pcar>();
+	protected static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
+
+	// From the main menu: a new game, into the garage.
+	protected static void Garage()
+	{
+		Host.Start(1);
+		Run(0.1f);
+		Click("NewGame", "Yes");
+	}
+
+	// A new game, the given garage clicks, then level 1 past its countdown.
+	protected static Pcar Level(params string[] garage)
+	{
+		Garage();
+		Click(garage);
+		Click("( Next )", "level1", "( Next )");
+		Run(5);
+		return Player;
+	}
+}
