@@ -23,10 +23,10 @@ public abstract class Play : IDisposable
 
 	protected static void Run(float seconds) => Host.Run(seconds);
 
-	// Each click answers on the next frame.
+	// Each click answers on the next frame; one more frame draws what it did.
 	protected static void Click(params string[] texts)
 	{
-		foreach (string text in texts) { Host.Click(text); Host.Frame(); }
+		foreach (string text in texts) { Host.Click(text); Host.Frame(); Host.Frame(); }
 	}
 
 	protected static bool Drawn(string text) => Host.Gui.Any(c => c.text == text);
