@@ -49,7 +49,28 @@ public abstract class Play : IDisposable
 		Garage();
 		Click(garage);
 		Click("( Next )", "level1", "( Next )");
-		Run(5);
+		while (Application.loadedLevel < 2) Host.Frame();
+		Run(2.5f);
 		return Player;
+	}
+
+	// Stops the spawners and clears what they made.
+	protected static void Calm()
+	{
+		foreach (Creator c in new[] { "Creator", "Creator2" }.Select(n => Find(n).GetComponent<Creator>())) c.enabled = false;
+		foreach (GameObject e in GameObject.FindGameObjectsWithTag("enemy_car1").Concat(GameObject.FindGameObjectsWithTag("plan"))) UnityEngine.Object.Destroy(e);
+		Host.Frame();
+	}
+
+	protected static GameObject Prefab(int band, int index) => Find("Creator").GetComponent<Creator>().enemy_car[band].enemy[index];
+
+	protected static GameObject Spawn(GameObject prefab, float x, float ahead, Quaternion rotation) =>
+		(GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0.5f, Player.transform.position.z + ahead), rotation);
+
+	// Puts the camera and the car at z.
+	protected static void To(float z)
+	{
+		Camera.main.transform.position = new Vector3(0, 15, z - 20);
+		Player.transform.position = new Vector3(0, 0.5f, z);
 	}
 }
