@@ -7,6 +7,8 @@ public static class Program
 {
 	const string usage = "commands: run SECONDS | click TEXT | press KEY | hold KEY | release KEY | axis NAME VALUE | slide N VALUE | show | quit";
 
+	static bool Number(string text, out float value) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
 	public static void Main()
 	{
 		Host.Reset();
@@ -17,27 +19,24 @@ public static class Program
 		while (!Host.quit && (line = Console.ReadLine()) != null)
 		{
 			string[] word = line.Trim().Split(' ', 2);
-			string rest = word.Length > 1 ? word[1].Trim() : "";
-			string[] pair = rest.Split(' ');
-			bool ok = true;
-			switch (word[0].ToLowerInvariant())
+			string arg = word.Length > 1 ? word[1].Trim() : "";
+			string[] pair = arg.Split(' ');
+			float value = 0;
+			bool named = pair.Length == 2 && Number(pair[1], out value);
+			switch (word[0])
 			{
 				case "": break;
-				case "run": ok = Number(rest, out float seconds) && seconds >= 0; if (ok) Host.Run(seconds); break;
-				case "click": ok = rest != ""; if (ok) Host.Click(rest); break;
-				case "press": ok = rest != ""; if (ok) Host.Press(rest); break;
-				case "hold": ok = rest != ""; if (ok) Host.Hold(rest); break;
-				case "release": ok = rest != ""; if (ok) Host.Release(rest); break;
-				case "axis": ok = pair.Length == 2 && Number(pair[1], out float v); if (ok) Host.SetAxis(pair[0], Number(pair[1])); break;
-				case "slide": ok = pair.Length == 2 && int.TryParse(pair[0], out int n) && n > 0 && Number(pair[1], out _); if (ok) Host.Slide(int.Parse(pair[0]), Number(pair[1])); break;
+				case "run" when Number(arg, out float seconds) && seconds >= 0: Host.Run(seconds); break;
+				case "click" when arg != "": Host.Click(arg); break;
+				case "press" when arg != "": Host.Press(arg); break;
+				case "hold" when arg != "": Host.Hold(arg); break;
+				case "release" when arg != "": Host.Release(arg); break;
+				case "axis" when named: Host.SetAxis(pair[0], value); break;
+				case "slide" when named && int.TryParse(pair[0], out int n) && n > 0: Host.Slide(n, value); break;
 				case "show": Console.Write(Host.Show()); break;
 				case "quit": return;
-				default: ok = false; break;
+				default: Console.WriteLine(usage); break;
 			}
-			if (!ok) Console.WriteLine(usage);
 		}
 	}
-
-	static bool Number(string text, out float value) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-	static float Number(string text) { Number(text, out float v); return v; }
 }

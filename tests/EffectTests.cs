@@ -41,8 +41,7 @@ public class EffectTests : Play
 		Assert.True(pickup == null);
 		Assert.True(Find("timer").renderer.material.mainTextureOffset.y < 0);
 		Light rain = Find("Rain").GetComponent<Light>();
-		for (int i = 0; i < 750 && rain.intensity < 1.5f; i++) Host.Frame();
-		Assert.True(rain.intensity >= 1.5f && rain.audio.isPlaying);
+		Assert.True(Until(() => rain.intensity >= 1.5f, 15) && rain.audio.isPlaying);
 		Run(1);
 		Assert.InRange(rain.intensity, 0.59f, 0.61f);
 	}

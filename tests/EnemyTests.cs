@@ -14,8 +14,8 @@ public class EnemyTests : Play
 	public void CreatorSpawnsFromItsCurrentBandInALane()
 	{
 		Level();
-		GameObject[] spawned;
-		while ((spawned = GameObject.FindGameObjectsWithTag("enemy_car1")).Length == 0) Host.Frame();
+		GameObject[] spawned = null;
+		Assert.True(Until(() => (spawned = GameObject.FindGameObjectsWithTag("enemy_car1")).Length > 0));
 		Assert.All(spawned, e => Assert.Contains(e.name, new[] { "enemy_car(Clone)", "police(Clone)" }));
 		Assert.All(spawned, e => Assert.Contains(new[] { -8f, -4f, 0f, 4f, 8f }, x => Mathf.Abs(x - e.transform.position.x) < 0.5f));
 	}
@@ -26,7 +26,7 @@ public class EnemyTests : Play
 		Pcar p = Level();
 		var c = Find("Creator").GetComponent<Creator>();
 		To(1300);
-		while (!GameObject.FindGameObjectsWithTag("enemy_car1").Any(e => e.name == "enemy_tank1(Clone)")) Host.Frame();
+		Assert.True(Until(() => GameObject.FindGameObjectsWithTag("enemy_car1").Any(e => e.name == "enemy_tank1(Clone)")));
 		Assert.Equal(1, c.current);
 		GameObject tank = GameObject.FindGameObjectsWithTag("enemy_car1").First(e => e.name == "enemy_tank1(Clone)");
 		Assert.Equal(new Vector3(0, 180, 0).ToString(), tank.transform.eulerAngles.ToString());
@@ -106,10 +106,10 @@ public class EnemyTests : Play
 	{
 		Pcar p = Level();
 		Calm();
-		var tank = ((GameObject)Object.Instantiate(Prefab(1, 0), p.transform.position + new Vector3(4, 0, 60), Quaternion.Euler(0, 180, 0))).GetComponent<enemy_car1>();
+		Object.Instantiate(Prefab(1, 0), p.transform.position + new Vector3(4, 0, 60), Quaternion.Euler(0, 180, 0));
 		Run(0.2f);
 		Assert.Equal(0, Count("ebomb1_1"));
-		for (int i = 0; i < 100 && Count("ebomb1_1") == 0; i++) Host.Frame();
+		Assert.True(Until(() => Count("ebomb1_1") > 0, 2));
 		Transform shell = GameObject.FindGameObjectWithTag("ebomb1_1").transform;
 		Assert.True(Vector3.Dot(shell.rotation * Vector3.forward, p.transform.position - shell.position) > 0);
 	}
@@ -123,8 +123,8 @@ public class EnemyTests : Play
 		var plane = (GameObject)Object.Instantiate(prefab, new Vector3(8, 8, Camera.main.transform.position.z - 10), Quaternion.Euler(-90, 0, 0));
 		Run(0.5f);
 		Assert.True(plane.transform.position.x < 8);
-		while (Find("bomb(Clone)") == null) Host.Frame();
-		while (Find("bomb(Clone)") != null) Host.Frame();
+		Assert.True(Until(() => Find("bomb(Clone)") != null));
+		Assert.True(Until(() => Find("bomb(Clone)") == null));
 		Assert.NotNull(Find("explosion(Clone)"));
 		Run(3);
 		Assert.True(plane == null);
@@ -185,9 +185,12 @@ public class EnemyTests : Play
 		Run(0.02f);
 		Assert.True(Vector3.Distance(Find("explosion(Clone)").transform.position, struck) < 2.5f);
 		Object.Destroy(target);
-		Spawn(Prefab(0, 0), 4, 40, Oncoming);
 		Spawn(Prefab(1, 1), -4, 40, Oncoming);
 		GameObject roket = At(p.guns1_bomb[4], p.transform.position + new Vector3(0, 0, 5));
+		Run(0.2f);
+		Assert.Equal(Quaternion.identity, roket.transform.rotation);
+		Spawn(Prefab(0, 0), 4, 40, Oncoming);
+		roket = At(p.guns1_bomb[4], p.transform.position + new Vector3(0, 0, 5));
 		Run(0.2f);
 		Assert.InRange(roket.transform.eulerAngles.y, 0.01f, 10);
 	}

@@ -29,6 +29,13 @@ public abstract class Play : IDisposable
 		foreach (string text in texts) { Host.Click(text); Host.Frame(); Host.Frame(); }
 	}
 
+	// Runs frames until done holds, for at most the given seconds; tells whether it held.
+	protected static bool Until(Func<bool> done, float seconds = 10)
+	{
+		for (int i = 0; i < seconds / 0.02f && !done(); i++) Host.Frame();
+		return done();
+	}
+
 	protected static bool Drawn(string text) => Host.Gui.Any(c => c.text == text);
 	protected static GameObject Find(string name) => GameObject.Find(name);
 	protected static MainMenu Menu => (Find("MainMenu") ?? Find("MainMenuActive")).GetComponent<MainMenu>();
@@ -48,10 +55,16 @@ public abstract class Play : IDisposable
 	{
 		Garage();
 		Click(garage);
-		Click("( Next )", "level1", "( Next )");
-		while (Application.loadedLevel < 2) Host.Frame();
+		Enter();
 		Run(2.5f);
 		return Player;
+	}
+
+	// From the garage into level 1.
+	protected static void Enter()
+	{
+		Click("( Next )", "level1", "( Next )");
+		Assert.True(Until(() => Application.loadedLevel == 2));
 	}
 
 	// Stops the spawners and clears what they made.

@@ -10,8 +10,8 @@ public class PlayerTests : Play
 	public void HudShowsCountdownStateAndWaveBanners()
 	{
 		Garage();
-		Click("Guns", "gun1_low", "Other", "buy_bullets", "( Next )", "level1", "( Next )");
-		while (Application.loadedLevel < 2) Host.Frame();
+		Click("Guns", "gun1_low", "Other", "buy_bullets");
+		Enter();
 		Run(0.1f);
 		Assert.True(Drawn("3") && Drawn("98") && Drawn("150$"));
 		Assert.Equal(2, Host.Gui.Count(c => c.text == "100"));
@@ -121,8 +121,7 @@ public class PlayerTests : Play
 	{
 		Garage();
 		Menu.current_armor = 1;
-		Click("( Next )", "level1", "( Next )");
-		while (Application.loadedLevel < 2) Host.Frame();
+		Enter();
 		Run(2.5f);
 		Pcar p = Player;
 		Calm();
@@ -168,7 +167,7 @@ public class PlayerTests : Play
 		p.game_time = 0.5f;
 		Run(0.6f);
 		Assert.Equal(0, p.health);
-		while (p.speed != 0) Host.Frame();
+		Assert.True(Until(() => p.speed == 0));
 		Assert.NotNull(Find("explosion(Clone)"));
 		Assert.Null(Find("hull"));
 		Assert.False(p.wheels[0].GetComponent<MeshRenderer>().enabled);

@@ -70,7 +70,7 @@ public class VcarTests : Play
 		Host.SetAxis("Vertical", -1);
 		Run(0.1f);
 		Assert.Equal(0, Gear(v));
-		Assert.True(Colliders(v).Take(2).All(w => w.motorTorque < 0));
+		Assert.True(Colliders(v).Take(2).All(w => w.motorTorque < 0 && w.brakeTorque == 0));
 		Host.SetAxis("Vertical", 1);
 		Run(0.2f);
 		Assert.Equal(1, Gear(v));

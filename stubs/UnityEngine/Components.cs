@@ -9,7 +9,7 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length = 1;
+		internal float length = 1;
 		public AudioClip(string name) { this.name = name; }
 	}
 

@@ -6,8 +6,8 @@ namespace UnityEngine
 {
 	public class GUISkin : Object { public GUISkin(string name) { this.name = name; } }
 	public class GUIStyleState { public Color textColor; }
-	public enum FontStyle { Normal, Bold }
-	public enum TextClipping { Overflow, Clip }
+	public enum FontStyle { Bold }
+	public enum TextClipping { Overflow }
 
 	public class GUIStyle
 	{

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		public const float frameTime = 0.02f;
+		const float frameTime = 0.02f;
 		static readonly Dictionary<int, (string name, Action build)> levels = new Dictionary<int, (string, Action)>();
 		static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -37,7 +37,7 @@ namespace UnityEngine
 			Application.loadedLevelName = "";
 			Screen.showCursor = true; Screen.lockCursor = Screen.fullScreen = false;
 			AudioListener.volume = 1;
-			QualitySettings.currentLevel = QualityLevel.Good;
+			QualitySettings.currentLevel = QualityLevel.Simple;
 			quit = false;
 			PlayerPrefs.Load(prefsFile ?? Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.txt");
 		}
@@ -58,7 +58,7 @@ namespace UnityEngine
 		// The GUI drawn by the last frame.
 		public static IReadOnlyList<GUI.Control> Gui => GUI.drawn;
 
-		public static void Print(string line)
+		internal static void Print(string line)
 		{
 			log.Add(line);
 			output.WriteLine(line);

@@ -27,24 +27,21 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Transform transform;
-		public Vector3 point;
-		public float distance;
 	}
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1;
 		public bool useGravity = true;
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		Vector3 force, torque;
+		public Vector3 centerOfMass;
+		Vector3 velocity, angularVelocity, force, torque;
 
 		public void AddForce(float x, float y, float z) => force += new Vector3(x, y, z);
 		public void AddTorque(float x, float y, float z) => torque += new Vector3(x, y, z);
 
 		internal void Step(float dt)
 		{
-			velocity += (force / mass + (useGravity ? new Vector3(0, -9.81f, 0) : Vector3.zero)) * dt;
-			angularVelocity += torque / mass * dt;
+			velocity += (force + (useGravity ? new Vector3(0, -9.81f, 0) : Vector3.zero)) * dt;
+			angularVelocity += torque * dt;
 			force = torque = Vector3.zero;
 			transform.position += velocity * dt;
 			if (angularVelocity.magnitude > 0)
@@ -136,7 +133,7 @@ namespace UnityEngine
 				if (inside || miss || near > far || near > best) continue;
 				best = near;
 				found = true;
-				hitInfo = new RaycastHit { transform = c.transform, point = origin + d * near, distance = near };
+				hitInfo = new RaycastHit { transform = c.transform };
 			}
 			return found;
 		}

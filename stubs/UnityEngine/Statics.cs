@@ -26,7 +26,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public enum KeyCode { Space, Escape, P, F, PageUp, PageDown }
+	public enum KeyCode { Space, Escape, P, F }
 
 	// What is held and pressed comes from the host; a press is down for one frame.
 	public static class Input
@@ -34,11 +34,10 @@ namespace UnityEngine
 		internal static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-		internal static string Name(KeyCode key) => key switch { KeyCode.PageUp => "page up", KeyCode.PageDown => "page down", _ => key.ToString().ToLowerInvariant() };
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0;
 		public static bool GetButton(string buttonName) => buttonName == "Jump" && held.Contains("space");
 		public static bool GetMouseButton(int button) => held.Contains("mouse" + button);
-		public static bool GetKeyDown(KeyCode key) => down.Contains(Name(key));
+		public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString().ToLowerInvariant());
 		public static bool GetKeyDown(string name) => down.Contains(name);
 	}
 
@@ -95,11 +94,11 @@ namespace UnityEngine
 		public static string GetString(string key) => Get(key) ?? "";
 	}
 
-	public enum QualityLevel { Fastest, Fast, Simple, Good, Beautiful, Fantastic }
+	public enum QualityLevel { Fastest, Simple, Fantastic }
 
 	public static class QualitySettings
 	{
-		public static QualityLevel currentLevel = QualityLevel.Good;
+		public static QualityLevel currentLevel = QualityLevel.Simple;
 	}
 
 	public static class Debug
