@@ -278,14 +278,17 @@ public static class Levels
 			c.AddComponent<utility>();
 			return Host.Prefab(c); }).ToArray();
 
-		enemy_car1 car = Enemy("enemy_car", 20, boom, bar);
-		car.hiter = Make("hiter", car.transform, new Vector3(0, 0.5f, -2.5f)).transform;
-		car.hiter.rotation = Quaternion.identity;
-		(car.horn, car.coin) = (horn, coins);
-		enemy_car1 police = Enemy("police", 20, boom, bar);
-		police.hiter = Make("hiter", police.transform, new Vector3(0, 0.5f, -2.5f)).transform;
-		police.hiter.rotation = Quaternion.identity;
-		(police.horn, police.coin, police.police) = (horn, coins, true);
+		// Cars see 2.5 ahead of them along the world's -z, the way they drive.
+		enemy_car1 Car(string name)
+		{
+			enemy_car1 e = Enemy(name, 20, boom, bar);
+			e.hiter = Make("hiter", e.transform, new Vector3(0, 0.5f, -2.5f)).transform;
+			e.hiter.rotation = Quaternion.identity;
+			(e.horn, e.coin) = (horn, coins);
+			return e;
+		}
+		enemy_car1 car = Car("enemy_car"), police = Car("police");
+		police.police = true;
 		police.pol_light = Make("pol_light", police.transform, new Vector3(0, 1.2f, 0)).AddComponent<Light>();
 		Sound(police.pol_light.gameObject, "siren", true);
 		p.enemyCar = Host.Prefab(car.gameObject);

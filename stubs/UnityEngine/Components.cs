@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
 	// Placeholder art and sound carry only a name.
-	public class Texture : Object { public Texture(string name) { this.name = name; } }
+	public class Texture : Object { protected Texture(string name) { this.name = name; } }
 	public class Texture2D : Texture { public Texture2D(string name) : base(name) { } }
 
 	public class AudioClip : Object

@@ -44,7 +44,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject(string name = "New Game Object") : this(name, true) { }
+		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool enter)
 		{
@@ -98,7 +98,7 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public string tag => gameObject.tag;
 		public bool CompareTag(string t) => gameObject.CompareTag(t);
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);

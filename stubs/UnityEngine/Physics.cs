@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool isTrigger;
 		public Vector3 size = new Vector3(0.5f, 0.5f, 0.5f); // half extents
 
 		internal bool Overlaps(Collider o)
@@ -21,7 +21,7 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject { get; }
-		public Collision(GameObject other) { gameObject = other; }
+		internal Collision(GameObject other) { gameObject = other; }
 	}
 
 	public struct RaycastHit
@@ -81,7 +81,7 @@ namespace UnityEngine
 		internal static void Reset() => touching.Clear();
 
 		static List<Collider> Colliders() =>
-			Host.Live().SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !(c is WheelCollider)).ToList();
+			Host.Live().SelectMany(g => g.components.OfType<Collider>()).Where(c => !(c is WheelCollider)).ToList();
 
 		internal static void Step(float dt)
 		{
@@ -122,11 +122,9 @@ namespace UnityEngine
 				bool inside = true, miss = false;
 				for (int k = 0; k < 3; k++)
 				{
-					float o = k == 0 ? origin.x : k == 1 ? origin.y : origin.z, v = k == 0 ? d.x : k == 1 ? d.y : d.z;
-					float l = k == 0 ? lo.x : k == 1 ? lo.y : lo.z, h = k == 0 ? hi.x : k == 1 ? hi.y : hi.z;
-					inside &= o > l && o < h;
-					if (Math.Abs(v) < 1e-9) { miss |= o < l || o > h; continue; }
-					float t1 = (l - o) / v, t2 = (h - o) / v;
+					inside &= origin[k] > lo[k] && origin[k] < hi[k];
+					if (Math.Abs(d[k]) < 1e-9) { miss |= origin[k] < lo[k] || origin[k] > hi[k]; continue; }
+					float t1 = (lo[k] - origin[k]) / d[k], t2 = (hi[k] - origin[k]) / d[k];
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
