@@ -52,16 +52,17 @@ public class EnemyTests : Play
 	{
 		Pcar p = Level();
 		Calm();
+		Run(38.1f); // past 40 s of level time
 		GameObject ahead = Spawn(Prefab(0, 0), 0, 12, Oncoming), side = Spawn(Prefab(0, 0), 8, 12, Oncoming);
 		Run(0.06f);
 		Assert.NotNull(Find("horn(Clone)"));
 		Assert.Contains(Host.Gui, c => c.text == "enemy_car");
 		Shoot(p.guns1_bomb[0], side);
+		Assert.True(Until(() => ahead == null, 0.5f));
+		Assert.True(Count("coin2") >= 3);
 		Run(0.5f);
 		Assert.Equal(70, side.GetComponent<enemy_car1>().health);
-		Assert.True(ahead == null);
 		Assert.Equal(1, Menu.enemysKill);
-		Assert.True(Count("coin2") >= 3);
 		Run(2);
 		Assert.True(side == null);
 		Assert.Equal(1, Menu.enemysKill);

@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static readonly List<(MonoBehaviour owner, IEnumerator routine, double until)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
-		internal static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
+		internal static readonly List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
 		internal static double realTime;
 		static bool building;
 		public static bool quit;
