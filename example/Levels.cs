@@ -196,6 +196,7 @@ public static class Levels
 			("Guns2_1", "guns2-1"), ("Guns2_2", "guns2-2"), ("Guns2_3", "guns2-3") })
 		{
 			var g = Make(gun, car.transform, car.transform.position);
+			Paint(g);
 			string[] b = barrels.Split(' ');
 			for (int i = 0; i < b.Length; i++) Make(b[i], g.transform, car.transform.position + new Vector3(b.Length == 1 ? 0 : i == 0 ? 0.5f : -0.5f, 0.3f, -1));
 		}
@@ -294,13 +295,16 @@ public static class Levels
 		p.enemyCar = Host.Prefab(car.gameObject);
 		p.police = Host.Prefab(police.gameObject);
 
-		// Creator stands tanks at (0, 180, 0); the muzzle then sits 3.5 before the turret, off the tank's box.
+		// The turret faces the way the tank does, its muzzle 3.5 before it, off the tank's box. It fires
+		// 0.3 s after the car comes within range, so that it fires before the car reaches it.
 		enemy_car1 tank = Enemy("enemy_tank1", 0, boom, bar);
 		tank.transform.rotation = Quaternion.Euler(0, 180, 0);
-		(tank.rotate_disable1, tank.shoot_bomb) = (true, true);
+		(tank.rotate_disable1, tank.shoot_bomb, tank.time_shot) = (true, true, 0.3f);
 		tank.roll = Make("turret", tank.transform, new Vector3(0, 0.8f, 0)).transform;
+		tank.roll.rotation = tank.transform.rotation;
 		Paint(tank.roll.gameObject);
 		tank.shooter = Make("muzzle", tank.roll, new Vector3(0, 0.8f, -3.5f)).transform;
+		tank.shooter.rotation = tank.roll.rotation;
 		tank.bomb_shot = Shot("enemy_shell", "ebomb1_1", boom, 2);
 		p.tank = Host.Prefab(tank.gameObject);
 
@@ -308,7 +312,9 @@ public static class Levels
 		var barrel = Prefab("barrel");
 		barrel.AddComponent<Rigidbody>();
 		barrel.AddComponent<tanker_greate>();
-		tanker.gameObject.AddComponent<tanker>().tk = Host.Prefab(barrel);
+		// Creator's tankers are on screen for about 1.1 s.
+		var throws = tanker.gameObject.AddComponent<tanker>();
+		(throws.tk, throws.time) = (Host.Prefab(barrel), 0.4f);
 		p.tanker = Host.Prefab(tanker.gameObject);
 
 		var train = Prefab("enemy_train", "enemy_car1", 6, 1, 1.5f);

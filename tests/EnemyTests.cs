@@ -107,12 +107,16 @@ public class EnemyTests : Play
 	{
 		Pcar p = Level();
 		Calm();
-		Object.Instantiate(Prefab(1, 0), p.transform.position + new Vector3(4, 0, 60), Quaternion.Euler(0, 180, 0));
+		var tank = (GameObject)Object.Instantiate(Prefab(1, 0), p.transform.position + new Vector3(4, 0, 60), Quaternion.Euler(0, 180, 0));
 		Run(0.2f);
 		Assert.Equal(0, Count("ebomb1_1"));
 		Assert.True(Until(() => Count("ebomb1_1") > 0, 2));
 		Transform shell = GameObject.FindGameObjectWithTag("ebomb1_1").transform;
-		Assert.True(Vector3.Dot(shell.rotation * Vector3.forward, p.transform.position - shell.position) > 0);
+		Vector3 toPlayer = p.transform.position - tank.transform.position;
+		Assert.True(Vector3.Dot(shell.position - tank.transform.position, toPlayer) > 0);
+		Assert.True(Vector3.Dot(shell.rotation * Vector3.forward, toPlayer) > 0);
+		Run(0.5f);
+		Assert.Equal(100, tank.GetComponent<enemy_car1>().health);
 	}
 
 	[Fact]
@@ -136,9 +140,10 @@ public class EnemyTests : Play
 	{
 		Level();
 		Calm();
-		GameObject tanker = Spawn(Prefab(1, 1), 8, 200, Oncoming);
-		Run(2.1f);
-		var barrel = Find("barrel(Clone)");
+		GameObject tanker = Spawn(Prefab(1, 1), 8, Find("Creator").transform.position.z - Player.transform.position.z, Oncoming);
+		GameObject barrel = null;
+		Assert.True(Until(() => (barrel = Find("barrel(Clone)")) != null, 1));
+		Run(0.04f);
 		Assert.Equal((0f, 0f), (barrel.renderer.material.color.g, barrel.renderer.material.color.b));
 		float red = barrel.renderer.material.color.r;
 		Run(0.06f);

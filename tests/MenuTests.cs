@@ -123,8 +123,9 @@ public class MenuTests : Play
 		Assert.NotNull(Find("MainMenuActive"));
 		Assert.Null(Find("MainMenu"));
 		Assert.Same(Find("PlCar2").transform, Find("PlayerCar1").transform.parent);
-		Assert.NotNull(Find("Guns1_1"));
-		Assert.True(new[] { "Guns1_2", "Guns1_3", "Guns2_1", "Guns2_2", "Guns2_3" }.All(g => Find(g) == null));
+		string shown = Host.Show();
+		Assert.Contains("object Guns1_1 ", shown);
+		Assert.DoesNotContain(new[] { "Guns1_2", "Guns1_3", "Guns2_1", "Guns2_2", "Guns2_3" }, g => shown.Contains("object " + g + " "));
 	}
 
 	[Fact]
