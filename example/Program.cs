@@ -20,9 +20,11 @@ public static class Program
 		{
 			string[] word = line.Trim().Split(' ', 2);
 			string arg = word.Length > 1 ? word[1].Trim() : "";
-			string[] pair = arg.Split(' ');
+			// NAME VALUE: the last word is the value, the rest the name ("Mouse X").
+			int cut = arg.LastIndexOf(' ');
+			string name = cut > 0 ? arg.Substring(0, cut).TrimEnd() : "";
 			float value = 0;
-			bool named = pair.Length == 2 && Number(pair[1], out value);
+			bool named = cut > 0 && Number(arg.Substring(cut + 1), out value);
 			switch (word[0])
 			{
 				case "": break;
@@ -31,8 +33,8 @@ public static class Program
 				case "press" when arg != "": Host.Press(arg); break;
 				case "hold" when arg != "": Host.Hold(arg); break;
 				case "release" when arg != "": Host.Release(arg); break;
-				case "axis" when named: Host.SetAxis(pair[0], value); break;
-				case "slide" when named && int.TryParse(pair[0], out int n) && n > 0: Host.Slide(n, value); break;
+				case "axis" when named: Host.SetAxis(name, value); break;
+				case "slide" when named && int.TryParse(name, out int n) && n > 0: Host.Slide(n, value); break;
 				case "show": Console.Write(Host.Show()); break;
 				case "quit": return;
 				default: Console.WriteLine(usage); break;

@@ -65,19 +65,28 @@ public class EffectTests : Play
 		Assert.Contains("Currnet Gif is Null!", Host.log);
 	}
 
+	// Plays typed commands through the host program; returns the numbers of each camera line that show printed.
+	float[][] Cameras(string commands)
+	{
+		System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+		var output = new System.IO.StringWriter();
+		System.Console.SetIn(new System.IO.StringReader(commands));
+		System.Console.SetOut(output);
+		try { Program.Main(); }
+		finally { System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true }); }
+		Assert.Single(output.ToString().Split('\n'), l => l.StartsWith("commands:"));
+		return output.ToString().Split('\n').Where(l => l.StartsWith("  camera")).Select(l =>
+			System.Text.RegularExpressions.Regex.Matches(l, @"-?\d+(\.\d+)?").Select(m => float.Parse(m.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToArray();
+	}
+
 	[Fact]
 	public void CameraAroundOrbitsTheCarAndZoomsInWhileDragged()
 	{
-		Host.Start(1);
-		Transform cam = Camera.main.transform, target = Find("CreateCar").transform;
-		float distance = Vector3.Distance(cam.position, target.position);
-		Vector3 from = cam.position;
-		Run(1);
-		Assert.NotEqual(from, cam.position);
-		Assert.Equal(distance, Vector3.Distance(cam.position, target.position), 3);
-		Host.Hold("mouse0");
-		Host.SetAxis("Mouse X", 2);
-		Run(2);
-		Assert.True(Camera.main.fieldOfView < 55);
+		float[][] cams = Cameras("run 15\nshow\nrun 1\nshow\nhold mouse0\naxis Mouse X 2\nrun 2\nshow\nrelease mouse0\nrun 3\nshow\n");
+		Vector3 target = Find("CreateCar").transform.position;
+		Vector3[] at = cams.Select(n => new Vector3(n[0], n[1], n[2])).ToArray();
+		Assert.NotEqual(at[0], at[1]);
+		Assert.Equal(Vector3.Distance(at[0], target), Vector3.Distance(at[1], target), 0.02f);
+		Assert.True(cams[2][6] < 55 && cams[3][6] > 59);
 	}
 }

@@ -279,10 +279,12 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours(Live())) Call(b, "OnLevelWasLoaded", level);
 		}
 
-		// What the screen shows: the GUI of the last frame, GUI textures, visible objects, lights and sounds.
+		// What the screen shows: the main camera, the GUI of the last frame, GUI textures, visible objects, lights and sounds.
 		public static string Show()
 		{
 			var s = new StringBuilder($"== level {Application.loadedLevel} \"{Application.loadedLevelName}\", time {Time.now:0.00}\n");
+			Camera cam = Camera.main;
+			if (cam != null) s.Append($"  camera {cam.name} at {cam.transform.position} angles {cam.transform.eulerAngles} field of view {cam.fieldOfView:0.##}\n");
 			foreach (GUI.Control c in GUI.drawn) s.Append("  gui ").Append(c).Append('\n');
 			foreach (GameObject g in Live().Reverse())
 			{
