@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -69,13 +70,15 @@ public class EffectTests : Play
 	float[][] Cameras(string commands)
 	{
 		System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
-		var output = new System.IO.StringWriter();
-		System.Console.SetIn(new System.IO.StringReader(commands));
+		TextWriter console = System.Console.Out;
+		var output = new StringWriter();
+		System.Console.SetIn(new StringReader(commands));
 		System.Console.SetOut(output);
 		try { Program.Main(); }
-		finally { System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true }); }
-		Assert.Single(output.ToString().Split('\n'), l => l.StartsWith("commands:"));
-		return output.ToString().Split('\n').Where(l => l.StartsWith("  camera")).Select(l =>
+		finally { System.Console.SetOut(console); }
+		string[] lines = output.ToString().Split('\n');
+		Assert.Single(lines, l => l.StartsWith("commands:"));
+		return lines.Where(l => l.StartsWith("  camera")).Select(l =>
 			System.Text.RegularExpressions.Regex.Matches(l, @"-?\d+(\.\d+)?").Select(m => float.Parse(m.Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToArray();
 	}
 

@@ -19,7 +19,7 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 		public Material(string name) { this.name = name; }
-		public Material(Material source) : this(source.name) { color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; }
+		internal Material(Material source) : this(source.name) { color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; }
 	}
 
 	public class Renderer : Component

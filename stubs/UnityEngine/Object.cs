@@ -32,7 +32,7 @@ namespace UnityEngine
 		}
 
 		// Acts at the end of the frame, once t seconds of game time have passed.
-		public static void Destroy(Object obj, float t = 0) => Host.destroyQueue.Add((obj, (Time.inFixedStep ? Time.fixedNow : Time.now) + t));
+		public static void Destroy(Object obj, float t = 0) => Host.destroyQueue.Add((obj, Time.current + t));
 
 		public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).transform.root.gameObject.kept = true;
 	}

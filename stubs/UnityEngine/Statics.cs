@@ -14,7 +14,8 @@ namespace UnityEngine
 		internal static bool inFixedStep;
 		public const float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
-		public static float time => (float)(inFixedStep ? fixedNow : now);
+		internal static double current => inFixedStep ? fixedNow : now;
+		public static float time => (float)current;
 		public static float fixedTime => (float)fixedNow;
 		public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
 		public static float timeSinceLevelLoad => (float)(time - levelStart);
