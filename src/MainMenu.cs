@@ -389,7 +389,7 @@ public class MainMenu : MonoBehaviour {
 	
 	else if(Application.loadedLevelName != ("0Starting")){
 		bgmenu.enabled = false;
-		if(Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.P) && game_menu == 0 && logoTimer > 200){
+		if((Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.P) && logoTimer > 200) && game_menu == 0){
 			button_click.audio.Play();
 			game_menu	= 1;
 		}
@@ -971,7 +971,7 @@ public class MainMenu : MonoBehaviour {
 			but_lerp = Mathf.Lerp(but_lerp,10,0.2f);
 			menu_name = ("Main Menu");
 		if(GUI.Button(new Rect(but_lerp,50,125,40),"NewGame") ){ manu_batton = 1; but_lerp = -100;	button_click.audio.Play(); }
-		if(GUI.Button(new Rect(but_lerp,100,125,40),"Load") ){ manu_batton = 2; but_lerp = -100;	button_click.audio.Play(); }
+		if(GUI.Button(new Rect(but_lerp,100,125,40),"Load") && PlayerPrefs.GetInt("Playerlevel") != 0){ manu_batton = 2; but_lerp = -100;	button_click.audio.Play(); }
 		if(GUI.Button(new Rect(but_lerp,150,125,40),"Options") ){ manu_batton = 3;	but_lerp = -100; button_click.audio.Play(); }
 		if(GUI.Button(new Rect(but_lerp,200,125,40),"Credits") ){ Application.OpenURL("http://www.studio.example/"); 	button_click.audio.Play(); }
 		}

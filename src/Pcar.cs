@@ -473,12 +473,15 @@ public class Pcar : MonoBehaviour
 	void FixedUpdate ()
 	{
 		GameObject main = GameObject.Find("MainMenuActive");
-		MainMenu mm     = main.GetComponent<MainMenu>();
-		gun1_bul1 = mm.bullets;
-		gun1_bul2 = mm.rokets;
-		speeder = mm.speeder;
-		mm.time = (int)game_time;
-		mm.health = (int)health;
+		MainMenu mm     = main ? main.GetComponent<MainMenu>() : null;
+		if(mm)
+		{
+			gun1_bul1 = mm.bullets;
+			gun1_bul2 = mm.rokets;
+			speeder = mm.speeder;
+			mm.time = (int)game_time;
+			mm.health = (int)health;
+		}
 		camera_shock = Mathf.Lerp(camera_shock,60,0.05f);
 		Camera.main.fieldOfView = camera_shock;
 		if(speeder_shot == 1)
@@ -576,7 +579,7 @@ public class Pcar : MonoBehaviour
 			
 			
 			
-			if(speed == 0 && die_time < 0)
+			if(speed == 0 && die_time < 0 && mm)
 			{
 				mm.button_click.audio.Play();
 				mm.game_menu = 2;
@@ -604,7 +607,7 @@ public class Pcar : MonoBehaviour
 				health = 0;
 			}
 			
-			if(health != 0)
+			if(health != 0 && mm)
 			{
 				if(GameObject.Find("Guns1_1"))
 				{
@@ -641,7 +644,7 @@ public class Pcar : MonoBehaviour
 						GameObject bullet_hole2 = Instantiate(bullet_hole, gun1_2.transform.position, Quaternion.Euler(90,transform.eulerAngles.y,transform.eulerAngles.z)) as GameObject;
 						bullet_hole2.rigidbody.AddForce(50,200,0);
 						bullet_hole2.transform.parent = transform;
-						gun1_bul1 --;
+						mm.bullets --;
 						lerp3 = Screen.width-160;
 						cur_shot = 0;
 						wait_shot = 0;
@@ -683,7 +686,7 @@ public class Pcar : MonoBehaviour
 						GameObject bullet_hole2 = Instantiate(bullet_hole, gun1_2.transform.position, Quaternion.Euler(90,transform.eulerAngles.y,transform.eulerAngles.z)) as GameObject;
 						bullet_hole2.rigidbody.AddForce(50,200,0);
 						bullet_hole2.transform.parent = transform;
-						gun1_bul1 --;
+						mm.bullets --;
 						lerp3 = Screen.width-160;
 						cur_shot = 0;
 						wait_shot = 0;
@@ -724,7 +727,7 @@ public class Pcar : MonoBehaviour
 						GameObject bullet_hole2 = Instantiate(bullet_hole, gun1_2.transform.position, Quaternion.Euler(90,transform.eulerAngles.y,transform.eulerAngles.z)) as GameObject;
 						bullet_hole2.rigidbody.AddForce(50,200,0);
 						bullet_hole2.transform.parent = transform;
-						gun1_bul1 --;
+						mm.bullets --;
 						lerp3 = Screen.width-160;
 						cur_shot = 0;
 						wait_shot = 0;
@@ -811,7 +814,7 @@ public class Pcar : MonoBehaviour
 			speed3 = Mathf.Lerp(speed3, 0, 0.1f);
 			Camera.main.transform.position -= new Vector3 (0,0, -speed3 * Time.deltaTime);
 			finishTime = Mathf.MoveTowards(finishTime,0,0.02f);
-			if(finishTime == 0)
+			if(finishTime == 0 && mm)
 			{
 				if(mm.currentGameLevel < Application.loadedLevel && Application.loadedLevel != 4)
 				{

@@ -15,7 +15,7 @@ public class RainLight : MonoBehaviour {
 		timer = Mathf.MoveTowards(timer,0,0.02f);
 		if (timer == 0)
 		{
-			light.intensity = (float)Random.Range(2,3);
+			light.intensity = Random.Range(2.0f,3.0f);
 			audio.Play();
 			timer = Random.Range(5,15);
 		}

@@ -403,8 +403,8 @@ public class Vcar : MonoBehaviour
 			float pitch = Mathf.Clamp(1.0f + (motorRPM-idleRPM)/(shiftUpRPM - idleRPM)*2.5f, 1, 10);
 			audioSource.pitch = pitch;
 
-			// The looping sound starts once the engine passes 100 RPM, and is left playing if it
-			// is already on.
+			// The looping sound starts once the engine passes 100 RPM, and stops once the engine
+			// has stayed at or below it for killEngineSoundTimeout seconds.
 			if (motorRPM > 100)
 			{
 				// *prrr*, *prrr*, *vroooooommmm*
@@ -414,6 +414,10 @@ public class Vcar : MonoBehaviour
 				}
 
 				killEngine = Time.time + killEngineSoundTimeout;
+			}
+			else if (audioSource.isPlaying && Time.time > killEngine)
+			{
+				audioSource.Stop();
 			}
 		}
 	}

@@ -278,12 +278,12 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 
 					if (random == 1)
 					{
-						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 360, 0) , 1);	
+						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 90, 0) , 1);	
 					}
 
 					if (random == 2)
 					{
-						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, -360, 0) , 1); 
+						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 270, 0) , 1); 
 					}
 				}
 			}
@@ -308,10 +308,10 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 			}
 		}
 		
-		if (health < 0)
+		if (health <= 0)
 		{		
 			GameObject go2 = GameObject.Find("MainMenuActive") ; 
-			MainMenu  Main_Menu_scrip = go2.GetComponent<MainMenu>();
+			MainMenu  Main_Menu_scrip = go2 ? go2.GetComponent<MainMenu>() : null;
 			
 			if (coin.Length > 0)
 			{
@@ -345,8 +345,12 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 			}
 
 			Instantiate(Detonator, transform.position, Quaternion.identity) ;
-			Main_Menu_scrip.enemysKill = Main_Menu_scrip.enemysKill + 1;
+			if (go2)
+			{
+				Main_Menu_scrip.enemysKill = Main_Menu_scrip.enemysKill + 1;
+			}
 			Destroy (transform.root.gameObject) ;
+			enabled = false;
 		}
 
 		

@@ -244,12 +244,12 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 
 					if (random == 1)
 					{
-						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 360, 0) , 1);	
+						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 90, 0) , 1);	
 					}
 
 					if (random == 2)
 					{
-						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, -360, 0) , 1); 
+						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 270, 0) , 1); 
 					}
 				}
 			}
@@ -274,10 +274,11 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 			}
 		}
 		
-		if (health < 0)
+		if (health <= 0)
 		{		
 			Instantiate(Detonator, transform.position, Quaternion.identity) ;
 			Destroy (gameObject) ;
+			enabled = false;
 		}
 			
 		if (transform.position.z < Camera.main.transform.position.z + 3.0f)

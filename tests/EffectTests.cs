@@ -43,7 +43,7 @@ public class EffectTests : Play
 		Assert.True(Find("timer").renderer.material.mainTextureOffset.y < 0);
 		Light rain = Find("Rain").GetComponent<Light>();
 		Assert.True(Until(() => rain.intensity >= 1.5f, 15) && rain.audio.isPlaying);
-		Run(1);
+		Run(1.5f);
 		Assert.InRange(rain.intensity, 0.59f, 0.61f);
 	}
 

@@ -66,6 +66,10 @@ public class EnemyTests : Play
 		Run(2);
 		Assert.True(side == null);
 		Assert.Equal(1, Menu.enemysKill);
+		Time.timeScale = 3; // a slow frame: three physics steps in one frame
+		Shoot(p.guns1_bomb[4], Spawn(Prefab(0, 0), -8, 40, Oncoming));
+		Run(0.1f);
+		Assert.Equal(2, Menu.enemysKill);
 	}
 
 	[Fact]
@@ -80,10 +84,12 @@ public class EnemyTests : Play
 		for (int i = 0; i < shots.Length; i++) Shoot(shots[i], cars[i].gameObject);
 		Run(0.04f);
 		Assert.Equal(new[] { 40f, 10f, 49f, 70f }, cars.Select(c => c.health));
-		GameObject back = Spawn(Prefab(0, 0), 8, 66, Oncoming);
-		Quaternion straight = back.transform.rotation;
-		Run(0.1f);
-		Assert.NotEqual(straight, back.transform.rotation);
+		// A car ahead and a little to one side makes the one behind it swerve the other way.
+		GameObject left = Spawn(Prefab(0, 0), -8, 80, Oncoming), right = Spawn(Prefab(0, 0), 4, 80, Oncoming);
+		Spawn(Prefab(0, 0), -7.5f, 74, Oncoming);
+		Spawn(Prefab(0, 0), 3.5f, 74, Oncoming);
+		Run(0.3f);
+		Assert.True(left.transform.position.x < -8 && right.transform.position.x > 4);
 	}
 
 	[Fact]

@@ -44,6 +44,7 @@ public class MenuTests : Play
 		Run(0.1f);
 		Click("Load");
 		Assert.False(Drawn("Guns"));
+		Assert.True(Drawn("NewGame"));
 		Assert.Equal(0, Menu.money);
 		Host.Reset(prefs);
 		Levels.Register();
@@ -160,6 +161,9 @@ public class MenuTests : Play
 		Assert.True(Drawn("Game Over"));
 		MainMenu m = Menu;
 		Assert.True(m.enemysKill >= 8);
+		Host.Press("escape");
+		Run(0.1f);
+		Assert.True(Drawn("Game Over") && !Drawn("Puase"));
 		Assert.Contains(Host.Gui, c => c.text.StartsWith("Enemys Kill") && c.text.EndsWith("(" + m.enemysKill + ")"));
 		Assert.Contains(Host.Gui, c => c.text.StartsWith("Score") && c.text.EndsWith("(" + (m.enemysKill + m.moneyKill / 100 + m.time) / 4 + ")"));
 		Click("(Restart)");

@@ -54,6 +54,8 @@ public class PlayerTests : Play
 		Pcar p = Level("Guns", "gun1_low", "Other", "buy_bullets");
 		Calm();
 		Host.Hold("mouse0");
+		Assert.True(Until(() => Count("bomb1_1") == 2, 1));
+		Assert.Equal(98, Menu.bullets);
 		Run(1);
 		var shots = GameObject.FindGameObjectsWithTag("bomb1_1");
 		Assert.True(shots.Length >= 2);

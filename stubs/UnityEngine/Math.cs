@@ -162,6 +162,7 @@ namespace UnityEngine
 		internal static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Abs(float v) => Math.Abs(v);
 		public static float Round(float v) => (float)Math.Round(v, MidpointRounding.ToEven);
