@@ -483,6 +483,7 @@ public class MainMenu : MonoBehaviour {
 		if (GUI.Button (new Rect (25,90,100,30),"Restart")) {
 			button_click.audio.Play();
 			enemysKill	= 0;
+			moneyKill	= 0;
 			logoTimer = 0;
 			logoMode = 1;
 			Time.timeScale 		= 1;
@@ -538,6 +539,7 @@ public class MainMenu : MonoBehaviour {
 		
 		if (GUI.Button (new Rect(30,360,100,30),"(Restart)")) {
 			enemysKill	= 0;
+			moneyKill	= 0;
 			logoTimer = 0;
 			logoMode = 1;
 			Time.timeScale 		= 1;

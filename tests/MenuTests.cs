@@ -155,7 +155,7 @@ public class MenuTests : Play
 	public void GameOverShowsTheRunAndKeepsTheBestScorePerLevel()
 	{
 		Pcar p = Level();
-		Menu.enemysKill = 8;
+		(Menu.enemysKill, Menu.moneyKill) = (8, 100);
 		p.health = 0;
 		Run(8);
 		Assert.True(Drawn("Game Over"));
@@ -168,6 +168,7 @@ public class MenuTests : Play
 		Assert.Contains(Host.Gui, c => c.text.StartsWith("Score") && c.text.EndsWith("(" + (m.enemysKill + m.moneyKill / 100 + m.time) / 4 + ")"));
 		Click("(Restart)");
 		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal((0, 0), (Menu.enemysKill, Menu.moneyKill));
 		Player.health = 0;
 		Run(8);
 		Click("(Menu)");
