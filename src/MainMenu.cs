@@ -22,7 +22,6 @@ public class MainMenu : MonoBehaviour {
 	public GUISkin		mainmenu_skin;
 	public GUISkin		mainmenu_skin2;
 	public GUISkin		mainmenu_skin3;
-	int					qx1;
 	public int			money;
 	string				my_name				= string.Empty;
 	public int			bullets				= 100;
@@ -249,12 +248,10 @@ public class MainMenu : MonoBehaviour {
 			gameObject.name	= ("MainMenuActive");
 			menu_destroy	= 1;
 			if(current_car == 0 && !GameObject.Find("PlayerCar1")){
-				var pl7 = GameObject.Find("PlCar1");
-				pl7.SetActiveRecursively(true);
+				GameObject.Find("PlCar1").SetActiveRecursively(true);
 			}
 			else if(current_car == 1 && !GameObject.Find("PlayerCar1")){
-				var pl8 = GameObject.Find("PlCar2");
-				pl8.SetActiveRecursively(true);
+				GameObject.Find("PlCar2").SetActiveRecursively(true);
 			}
 			var player1	= GameObject.Find("PlayerCar1");
 			var ppl		= player1.GetComponent<Pcar>();
@@ -1083,12 +1080,10 @@ public class MainMenu : MonoBehaviour {
 			but_lerp = Mathf.Lerp(but_lerp,10,0.2f);
 			menu_name = ("Options");
 			GUI.Label(new Rect(but_lerp + 10,40,100,50),("Video Quality"));
-			var z = GUI.SelectionGrid(new Rect(but_lerp,70,150,30),qmode - 2,quality1,3);
-			qmode = z + 2;
-			qx1= qmode;
-			if(qx1 == 2){QualitySettings.currentLevel = QualityLevel.Fastest;}
-			if(qx1 == 3){QualitySettings.currentLevel = QualityLevel.Simple;}
-			if(qx1 == 4){QualitySettings.currentLevel = QualityLevel.Fantastic;}
+			qmode = GUI.SelectionGrid(new Rect(but_lerp,70,150,30),qmode - 2,quality1,3) + 2;
+			if(qmode == 2){QualitySettings.currentLevel = QualityLevel.Fastest;}
+			if(qmode == 3){QualitySettings.currentLevel = QualityLevel.Simple;}
+			if(qmode == 4){QualitySettings.currentLevel = QualityLevel.Fantastic;}
 			sound = GUI.Toggle (new Rect(but_lerp + 10,150,150,20) , sound, " Play Sound");
 			mousic = GUI.Toggle (new Rect(but_lerp + 10,170,150,20) , mousic, " Play Music");
 			GUI.Label(new Rect(but_lerp + 10,210,100,50),("Vulome ( " + Mathf.Round(sndvolume) + " )"));

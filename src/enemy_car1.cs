@@ -310,16 +310,15 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 		
 		if (health <= 0)
 		{		
-			GameObject go2 = GameObject.Find("MainMenuActive") ; 
-			MainMenu  Main_Menu_scrip = go2 ? go2.GetComponent<MainMenu>() : null;
+			GameObject main = GameObject.Find("MainMenuActive") ; 
+			MainMenu  Main_Menu_scrip = main ? main.GetComponent<MainMenu>() : null;
 			
 			if (coin.Length > 0)
 			{
 				int total1 = Random.Range(0, 8);
 				if (GameObject.Find("MainMenuActive"))
 				{
-					GameObject go3 = GameObject.Find("PlayerCar1") ; 
-					Pcar Pcar_scrip = go3.GetComponent<Pcar>();
+					Pcar Pcar_scrip = GameObject.Find("PlayerCar1").GetComponent<Pcar>();
 					if (total1 == 0 || 
 						total1 == 2 && Main_Menu_scrip.current_gun1 != 0 && Main_Menu_scrip.bullets < 100 ||
 						total1 == 3 && Main_Menu_scrip.current_gun2 != 0 && Main_Menu_scrip.rokets < 50 ||
@@ -345,7 +344,7 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 			}
 
 			Instantiate(Detonator, transform.position, Quaternion.identity) ;
-			if (go2)
+			if (main)
 			{
 				Main_Menu_scrip.enemysKill = Main_Menu_scrip.enemysKill + 1;
 			}

@@ -12,7 +12,7 @@ public class guns1_bomb : MonoBehaviour {
 	}
 	void OnDestroy (){
 		if(transform.name == "bomb_die"){
-			var her = Instantiate(hit,transform.position,Quaternion.identity);
+			Instantiate(hit,transform.position,Quaternion.identity);
 		}
 	}
 	void FixedUpdate () {

@@ -14,7 +14,7 @@ public class guns2_bomb1 : MonoBehaviour {
 	private GameObject fallow_enemy;
 	void OnDestroy (){
 		if(transform.name == "bomb_die"){
-			var her = Instantiate(hit,transform.position,Quaternion.identity);
+			Instantiate(hit,transform.position,Quaternion.identity);
 		}
 	}
 	void FixedUpdate () {

@@ -11,7 +11,7 @@ public class tanker : MonoBehaviour
 		timer = timer + 0.02f;
 		if (timer > time)
 		{
-			GameObject go = Instantiate (tk, transform.position, Quaternion.Euler((float)Random.Range(0,360), (float)Random.Range(0,360), (float)Random.Range(0,360)) ) as GameObject ;			
+			GameObject go = Instantiate (tk, transform.position, Quaternion.Euler(Random.Range(0,360), Random.Range(0,360), Random.Range(0,360)) ) as GameObject ;			
 			go.rigidbody.AddForce(0f, 250f, 250f) ;
 			go.rigidbody.AddTorque(100f, 100f, 100f) ; 
 			Destroy(go, 3f);
