@@ -39,8 +39,8 @@ public class Pcar : MonoBehaviour
 	private float           smoth_x;
 	private float           y;
 	private float           smoth_y;
+	private float           xVelocity;
 	private float           yVelocity;
-	private float           yVelocity2;
 	private float           road_line;
 	private float           lerp1         = Screen.width - 140;
 	private float           lerp2         = Screen.width - 140;
@@ -797,8 +797,8 @@ public class Pcar : MonoBehaviour
 			{
 				y = y/4;
 			}
-			smoth_x = Mathf.SmoothDamp(smoth_x, x, ref yVelocity, 0.05f);
-			smoth_y = Mathf.SmoothDamp(smoth_y, y, ref yVelocity2, 0.05f);
+			smoth_x = Mathf.SmoothDamp(smoth_x, x, ref xVelocity, 0.05f);
+			smoth_y = Mathf.SmoothDamp(smoth_y, y, ref yVelocity, 0.05f);
 		}
 		transform.position -= new Vector3 (-smoth_x,0, smoth_y - speed2*Time.deltaTime);
 
