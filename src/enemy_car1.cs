@@ -70,7 +70,7 @@ public class enemy_car1 : MonoBehaviour
 	GUIStyle myStyle = new GUIStyle ();
 
 	private Color bodycolor;
-	private int random=0;
+	private int swerve=0;
 	Vector3 curvolcity = Vector3.zero;
 	Vector3 curvolcity2 = Vector3.zero;
 	
@@ -263,25 +263,25 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 					Vector3 left = hiter.TransformDirection (Vector3.left);	
 					Vector3 enemyDir = hit.transform.position - transform.position;
 					
-					if (random == 0)
+					if (swerve == 0)
 					{	
 						
 						if (Vector3.Dot(left, enemyDir) > 0)
 						{
-							random = 1;
+							swerve = 1;
 						}
 						else 
 						{
-							random = 2;
+							swerve = 2;
 						}
 					}	
 
-					if (random == 1)
+					if (swerve == 1)
 					{
 						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 90, 0) , 1);	
 					}
 
-					if (random == 2)
+					if (swerve == 2)
 					{
 						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 270, 0) , 1); 
 					}
@@ -289,7 +289,7 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 			}
 			else 
 			{
-				random = 0;
+				swerve = 0;
 				if (police == false)
 				{
 					transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 180, 0) , 0.5f);
@@ -315,27 +315,27 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 			
 			if (coin.Length > 0)
 			{
-				int total1 = Random.Range(0, 8);
+				int drop = Random.Range(0, 8);
 				if (GameObject.Find("MainMenuActive"))
 				{
 					Pcar Pcar_scrip = GameObject.Find("PlayerCar1").GetComponent<Pcar>();
-					if (total1 == 0 || 
-						total1 == 2 && Main_Menu_scrip.current_gun1 != 0 && Main_Menu_scrip.bullets < 100 ||
-						total1 == 3 && Main_Menu_scrip.current_gun2 != 0 && Main_Menu_scrip.rokets < 50 ||
-						total1 == 4 && Main_Menu_scrip.speeder < 50 ||
-						total1 == 6 && Pcar_scrip.health < 50)
+					if (drop == 0 || 
+						drop == 2 && Main_Menu_scrip.current_gun1 != 0 && Main_Menu_scrip.bullets < 100 ||
+						drop == 3 && Main_Menu_scrip.current_gun2 != 0 && Main_Menu_scrip.rokets < 50 ||
+						drop == 4 && Main_Menu_scrip.speeder < 50 ||
+						drop == 6 && Pcar_scrip.health < 50)
 						{
-							Instantiate (coin[total1], new Vector3 (transform.position.x, 5.0f, transform.position.z), Quaternion.identity);
+							Instantiate (coin[drop], new Vector3 (transform.position.x, 5.0f, transform.position.z), Quaternion.identity);
 						}					
 				}
 				
-				if (total1 == 0 ||
-					total1 == 1 || 
-					total1 == 2 || 
-					total1 == 3|| 
-					total1 == 4 ||
-					total1 == 5 || 
-					total1 == 6)
+				if (drop == 0 ||
+					drop == 1 || 
+					drop == 2 || 
+					drop == 3|| 
+					drop == 4 ||
+					drop == 5 || 
+					drop == 6)
 				{
 					Instantiate (coin[1], new Vector3 (transform.position.x + 2.0f , 5.0f, transform.position.z), Quaternion.identity);	
 					Instantiate (coin[1], new Vector3 (transform.position.x - 2.0f , 5.0f, transform.position.z), Quaternion.identity);	

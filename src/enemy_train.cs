@@ -67,7 +67,7 @@ public class enemy_train : MonoBehaviour
 
 	GUIStyle myStyle = new GUIStyle ();
 
-	private int random=0;
+	private int swerve=0;
 	Vector3 curvolcity = Vector3.zero;
 	Vector3 curvolcity2 = Vector3.zero;
 	
@@ -229,25 +229,25 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 					Vector3 left = hiter.TransformDirection (Vector3.left);	
 					Vector3 enemyDir = hit.transform.position - transform.position;
 					
-					if (random == 0)
+					if (swerve == 0)
 					{	
 						
 						if (Vector3.Dot(left, enemyDir) > 0)
 						{
-							random = 1;
+							swerve = 1;
 						}
 						else 
 						{
-							random = 2;
+							swerve = 2;
 						}
 					}	
 
-					if (random == 1)
+					if (swerve == 1)
 					{
 						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 90, 0) , 1);	
 					}
 
-					if (random == 2)
+					if (swerve == 2)
 					{
 						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 270, 0) , 1); 
 					}
@@ -255,7 +255,7 @@ GUI.DrawTexture(new Rect(screenPosition.x - (healthBarLeft/2), Screen.height - s
 			}
 			else 
 			{
-				random = 0;
+				swerve = 0;
 				if (police == false)
 				{
 					transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(-90, 180, 0) , 0.5f);
