@@ -7,16 +7,16 @@ public class starting : MonoBehaviour {
 	public GUITexture loadingBg;
 	float lerp;
 	float lerp2;
-	int l;
+	int stage;
 	void  FixedUpdate (){
 		loadingBg.enabled = true;
-		if ( l == 1 ){
+		if ( stage == 1 ){
 			lerp = Mathf.Lerp(lerp,2f,0.005f);
 		}
-		if ( l == 2 ){
+		if ( stage == 2 ){
 			lerp2 = Mathf.Lerp(lerp2,-1f,0.002f);
 		}
-		if ( l == 3 ){
+		if ( stage == 3 ){
 			lerp = Mathf.Lerp(lerp,-1f,0.005f);
 			lerp2 = Mathf.Lerp(lerp2,-1f,0.002f);
 			loadingBg.color = color;
@@ -33,13 +33,13 @@ public class starting : MonoBehaviour {
 		Screen.showCursor = false;
 		Screen.lockCursor = true;
 		yield return new WaitForSeconds (2);
-		l = 1;
+		stage = 1;
 		yield return new WaitForSeconds (2);
-		l = 2;
+		stage = 2;
 		lerp2 = 1;
 		helathBg.audio.Play();
 		yield return new WaitForSeconds (6);
-		l = 3;
+		stage = 3;
 		yield return new WaitForSeconds (4);
 		Application.LoadLevel(1);
 	}

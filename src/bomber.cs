@@ -12,9 +12,9 @@ public class bomber : MonoBehaviour {
 		timer += 0.02f;
 		if(timer > time){
 		if(transform.position.z>Camera.main.transform.position.z+Random.Range(20,40)){
-			var bomn_pl = Instantiate(tk,transform.position,Quaternion.identity) as GameObject;
-			bomn_pl.rigidbody.AddForce(0,-200,0);
-			Destroy(bomn_pl,4);
+			var bomb = Instantiate(tk,transform.position,Quaternion.identity) as GameObject;
+			bomb.rigidbody.AddForce(0,-200,0);
+			Destroy(bomb,4);
 			timer = 0;
 			}
 		}
